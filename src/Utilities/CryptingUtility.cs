@@ -1,3 +1,4 @@
+using System;
 using System.Security.Cryptography;
 using System.Text;
 
@@ -5,38 +6,49 @@ namespace Adviser.NetStd.Library.Utilities
 {
     public static class CryptingUtility
     {
+
         public static string Encrypt(string text, string cryptoKey)
         {
             if (string.IsNullOrEmpty(text) || string.IsNullOrEmpty(cryptoKey))
                 return string.Empty;
-
-            using var hashMd5 = new MD5CryptoServiceProvider();
-            using var aesAlg = new AesCryptoServiceProvider();
-            aesAlg.Key = hashMd5.ComputeHash(Encoding.UTF8.GetBytes(cryptoKey));
-            aesAlg.Mode = CipherMode.ECB;
-            aesAlg.Padding = PaddingMode.PKCS7;
-            using var encryptor = aesAlg.CreateEncryptor();
-            var dataSalted = Encoding.UTF8.GetBytes(text);
-            var encrypted = encryptor.TransformFinalBlock(dataSalted, 0, dataSalted.Length);
-
-            return System.Convert.ToBase64String(encrypted, 0, encrypted.Length);
+            using (var md5 = new MD5CryptoServiceProvider())
+            {
+                using (var des = new AesCryptoServiceProvider())
+                {
+                    var byteHash = md5.ComputeHash(Encoding.UTF8.GetBytes(cryptoKey));
+                    des.Key = byteHash;
+                    des.Mode = CipherMode.ECB;
+                    des.Padding = PaddingMode.PKCS7;
+                    using (var ct = des.CreateEncryptor())
+                    {
+                        var inputData = Encoding.UTF8.GetBytes(text);
+                        var b = ct.TransformFinalBlock(inputData, 0, inputData.Length);
+                        return Convert.ToBase64String(b, 0, b.Length);
+                    }
+                }
+            }
         }
 
         public static string Decrypt(string cipher, string cryptoKey)
         {
             if (string.IsNullOrEmpty(cipher) || string.IsNullOrEmpty(cryptoKey))
                 return string.Empty;
-
-            using var hashMd5 = new MD5CryptoServiceProvider();
-            using var aesAlg = new AesCryptoServiceProvider();
-            aesAlg.Key = hashMd5.ComputeHash(Encoding.UTF8.GetBytes(cryptoKey));
-            aesAlg.Mode = CipherMode.ECB;
-            aesAlg.Padding = PaddingMode.PKCS7;
-            using var decryptor = aesAlg.CreateDecryptor();
-
-            var cipherBytes = System.Convert.FromBase64String(cipher);
-            var plainText = decryptor.TransformFinalBlock(cipherBytes, 0, cipherBytes.Length);
-            return Encoding.UTF8.GetString(plainText);
+            using (var md5 = new MD5CryptoServiceProvider())
+            {
+                using (var des = new AesCryptoServiceProvider())
+                {
+                    var byteHash = md5.ComputeHash(Encoding.UTF8.GetBytes(cryptoKey));
+                    des.Key = byteHash;
+                    des.Mode = CipherMode.ECB;
+                    des.Padding = PaddingMode.PKCS7;
+                    using (var ct = des.CreateDecryptor())
+                    {
+                        var entryData = Convert.FromBase64String(cipher);
+                        var b = ct.TransformFinalBlock(entryData, 0, entryData.Length);
+                        return Encoding.UTF8.GetString(b);
+                    }
+                }
+            }
         }
     }
 }

@@ -8,36 +8,8 @@ using System.Threading;
 
 namespace Adviser.NetStd.Library.Utilities
 {
-    internal static class MailUtility
+    internal static partial class MailUtility
     {
-        public static void SendMessageAsync(MailMessage message)
-        {
-            new Thread(delegate ()
-            {
-                CoreSendMessage(message);
-            })
-            { IsBackground = true }.Start();
-        }
-
-        public static void SendMessageAsync(MailMessage message, string fromEmail, string defaultMailTo, string smtpServer, string smtpUser, string smtpPwd, int smtpPort)
-        {
-            new Thread(delegate ()
-            {
-                CoreSendMessage(message, fromEmail, defaultMailTo, smtpServer, smtpUser, smtpPwd, smtpPort);
-            })
-            { IsBackground = true }.Start();
-        }
-
-        public static SystemStatus SendMessage(MailMessage message)
-        {
-            return CoreSendMessage(message);
-        }
-
-        public static SystemStatus SendMessage(MailMessage message, string fromEmail, string defaultMailTo, string smtpServer, string smtpUser, string smtpPwd, int smtpPort)
-        {
-            return CoreSendMessage(message, fromEmail, defaultMailTo, smtpServer, smtpUser, smtpPwd, smtpPort);
-        }
-
         private static SystemStatus CoreSendMessage(MailMessage message)
         {
             var configuration = AdviserConfigurationFactory.GetAdviserConfig();

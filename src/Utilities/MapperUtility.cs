@@ -7,6 +7,9 @@ using System.Reflection;
 
 namespace Adviser.NetStd.Library.Utilities
 {
+    /// <summary>
+    /// Map two objects
+    /// </summary>
     public static class MapperUtility<From, To>
     {
         /// <summary>
