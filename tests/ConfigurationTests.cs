@@ -3,6 +3,8 @@ using System.IO;
 using System.Security.Cryptography;
 using Adviser.NetStd.Library.Factory;
 using Adviser.NetStd.Library.Utilities;
+using Org.BouncyCastle.OpenSsl;
+using Org.BouncyCastle.Security;
 using Xunit;
 
 namespace Adviser.NetStd.Library.Tests
@@ -48,6 +50,15 @@ namespace Adviser.NetStd.Library.Tests
         }
 
         [Fact]
+        public void RsaReadsAPrivateKeyEncryptedWithThePasswordOfTheConfiguration()
+        {
+            SavePemPaths("my password");
+            var rsa = new RsaEncryption();
+
+            Assert.Equal("a secret", rsa.Decrypt(rsa.Encrypt("a secret")));
+        }
+
+        [Fact]
         public void RsaThrowsOnAMissingPemFile()
         {
             var (_, privatePath) = SavePemPaths();
@@ -55,7 +66,7 @@ namespace Adviser.NetStd.Library.Tests
             Assert.Throws<ArgumentException>(() => new RsaEncryption());
         }
 
-        static (string, string) SavePemPaths()
+        static (string, string) SavePemPaths(string password = null)
         {
             using var key = RSA.Create(2048);
             var folder = Directory.CreateTempSubdirectory().FullName;
@@ -63,10 +74,17 @@ namespace Adviser.NetStd.Library.Tests
             var privatePath = Path.Combine(folder, "private.pem");
             File.WriteAllText(publicPath, key.ExportSubjectPublicKeyInfoPem());
             File.WriteAllText(privatePath, key.ExportRSAPrivateKeyPem());
+            if (password != null)
+            {
+                using var writer = new StreamWriter(privatePath);
+                new PemWriter(writer).WriteObject(new MiscPemGenerator(
+                    DotNetUtilities.GetRsaKeyPair(key.ExportParameters(true)).Private, "AES-128-CBC", password.ToCharArray(), new SecureRandom()));
+            }
 
             var config = AdviserConfigurationFactory.GetAdviserConfig();
             config.AppSettings["publicpempath"] = publicPath;
             config.AppSettings["privatepempath"] = privatePath;
+            config.AppSettings["privatepempassword"] = password;
             AdviserConfigurationFactory.SaveAdviserConfig(config);
             return (publicPath, privatePath);
         }

@@ -80,6 +80,8 @@ namespace Adviser.NetStd.Library.Tests
             Assert.True(BinderUtility.IsBindable(Property("Count"), new Item(), "1"));
             Assert.True(BinderUtility.IsConvertable(typeof(DateTime), "2026-12-18"));
             Assert.True(BinderUtility.TestConvertValue<decimal>("1"));
+            Assert.False(BinderUtility.IsBindable(Property("Count"), new Item(), "abc"));
+            Assert.False(BinderUtility.IsConvertable(typeof(int), "abc"));
             Assert.Throws<ArgumentException>(() => BinderUtility.ConvertValueByType(null, "1"));
             Assert.Throws<ArgumentException>(() => BinderUtility.Bind(null, new Item(), "1"));
         }
@@ -100,6 +102,18 @@ namespace Adviser.NetStd.Library.Tests
             var wednesday = new DateTime(2026, 12, 16);
             Assert.Equal(new DateTime(1970, 1, 2, 0, 0, 0, DateTimeKind.Utc), DateTimeUtility.FromUnixTime(86400));
             Assert.Equal(86400, DateTimeUtility.ToUnixTime(new DateTime(1970, 1, 2, 0, 0, 0, DateTimeKind.Utc)));
+            var zone = Environment.GetEnvironmentVariable("TZ");
+            Environment.SetEnvironmentVariable("TZ", "Etc/GMT-2");
+            TimeZoneInfo.ClearCachedData();
+            try
+            {
+                Assert.Equal(79200, DateTimeUtility.ToUnixTime(new DateTime(1970, 1, 2, 0, 0, 0, DateTimeKind.Local)));
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("TZ", zone);
+                TimeZoneInfo.ClearCachedData();
+            }
             Assert.Equal(new DateTime(2026, 12, 14), DateTimeUtility.GetPreviousMonday(wednesday));
             Assert.Equal(wednesday, DateTimeUtility.GetPreviousDayOfWeek(wednesday, DayOfWeek.Wednesday));
             Assert.Equal(new DateTime(2026, 12, 11), DateTimeUtility.GetPreviousDayOfWeek(wednesday, DayOfWeek.Friday));
@@ -174,6 +188,7 @@ namespace Adviser.NetStd.Library.Tests
             dictionary.AddOrUpdate("a", 2);
             Assert.Equal(2, dictionary.TryGet("a"));
             Assert.Equal(0, dictionary.TryGet("missing"));
+            Assert.Null(new Dictionary<string, string>().TryGet("missing"));
             dictionary.TryRemove("a");
             dictionary.TryRemove("missing");
             Assert.Empty(dictionary);

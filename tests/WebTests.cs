@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Net;
+using System.Net.Http;
 using System.Net.Sockets;
 using System.Text;
 using System.Threading.Tasks;
@@ -74,7 +75,7 @@ namespace Adviser.NetStd.Library.Tests
 
             Assert.Equal("POST", WebUtility.GetValue(content, "<p>", "</p>"));
             Assert.Equal("a=1&b=2", WebUtility.GetValues(content, "<p>", "</p>")[4]);
-            Assert.Equal(string.Empty, WebUtility.Post("http://127.0.0.1:1/", "a=1", null, null));
+            Assert.Throws<WebException>(() => WebUtility.Post("http://127.0.0.1:1/", "a=1", null, null));
         }
 
         [Fact]
@@ -87,6 +88,7 @@ namespace Adviser.NetStd.Library.Tests
                 new Dictionary<string, string> { ["X-Test"] = "yes" });
 
             Assert.Equal(new List<string> { "POST", "", "session=xyz", "yes", "name=a+b" }, WebUtility.GetValues(content, "<p>", "</p>"));
+            await Assert.ThrowsAsync<HttpRequestException>(() => WebUtility.Post(null, "http://127.0.0.1:1/", new Dictionary<string, string>(), new Dictionary<string, string>()));
         }
 
         [Fact]

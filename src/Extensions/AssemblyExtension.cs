@@ -1,6 +1,7 @@
 using Adviser.NetStd.Library.Core;
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 
 namespace Adviser.NetStd.Library.Extensions
@@ -22,6 +23,8 @@ namespace Adviser.NetStd.Library.Extensions
                 Logger.Log(ex.Source);
                 Logger.Log(ex.InnerException);
                 Logger.Log("---------------------");
+                if (ex is ReflectionTypeLoadException loadException)
+                    result = loadException.Types.Where(t => t != null).ToArray();
             }
             return result;
         }

@@ -21,7 +21,8 @@ namespace Adviser.NetStd.Library.Extensions
             {
                 return dictionnary[key];
             }
-            var value = (TValue)Activator.CreateInstance(typeof(TValue));
+            var value = typeof(TValue).IsValueType || typeof(TValue).GetConstructor(Type.EmptyTypes) != null
+                ? (TValue)Activator.CreateInstance(typeof(TValue)) : default(TValue);
             return value;
         }
 

@@ -138,6 +138,7 @@ namespace Adviser.NetStd.Library.Utilities
                     return false;
                 }
 
+                typeConverter.ConvertFromString(value);
                 return true;
             }
             catch

@@ -24,7 +24,7 @@ namespace Adviser.NetStd.Library.Utilities
         public static long ToUnixTime(DateTime date)
         {
             var epoch = new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc);
-            return Convert.ToInt64((date - epoch).TotalSeconds);
+            return Convert.ToInt64(((date.Kind == DateTimeKind.Local ? date.ToUniversalTime() : date) - epoch).TotalSeconds);
         }
 
         /// <summary>

@@ -36,19 +36,21 @@ namespace Adviser.NetStd.Library.Utilities
                         message.From = new MailAddress(fromEmail);
                     if (message.To == null || message.To.Count == 0)
                         message.To.Add(defaultMailTo);
-                    SmtpClient sm = new SmtpClient(smtpServer, smtpPort);
-                    if (!string.IsNullOrEmpty(smtpUser))
+                    using (SmtpClient sm = new SmtpClient(smtpServer, smtpPort))
                     {
-                        sm.EnableSsl = true;
-                        sm.UseDefaultCredentials = false;
-                        sm.Credentials = new NetworkCredential(smtpUser, smtpPwd);
-                    }
-                    else
-                    {
-                        sm.UseDefaultCredentials = true;
-                    }
+                        if (!string.IsNullOrEmpty(smtpUser))
+                        {
+                            sm.EnableSsl = true;
+                            sm.UseDefaultCredentials = false;
+                            sm.Credentials = new NetworkCredential(smtpUser, smtpPwd);
+                        }
+                        else
+                        {
+                            sm.UseDefaultCredentials = true;
+                        }
 
-                    sm.Send(message);
+                        sm.Send(message);
+                    }
                     sendOk = true;
                     Logger.Log("Envoi mail OK");
                 }

@@ -45,7 +45,7 @@ namespace Adviser.NetStd.Library.Utilities
         public static void Map(From from, To to, List<string>? ignoredProperties = null)
         {
             if (from == null || to == null)
-                throw new ArgumentNullException("Please fill all parameters");
+                throw new ArgumentNullException(from == null ? nameof(from) : nameof(to), "Please fill all parameters");
 
             List<PropertyInfo> fromMembers = typeof(From).GetProperties().ToList();
             List<PropertyInfo> toMembers = typeof(To).GetProperties().ToList();

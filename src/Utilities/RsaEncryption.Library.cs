@@ -1,5 +1,6 @@
 using System.Security.Cryptography;
 using System;
+using Adviser.NetStd.Library.Extensions;
 using Adviser.NetStd.Library.Factory;
 using System.IO;
 using Org.BouncyCastle.Crypto;
@@ -87,12 +88,12 @@ namespace Adviser.NetStd.Library.Utilities
     public class PasswordFinder : IPasswordFinder
     {
         /// <summary>
-        /// Return password - CHANGE THIS TO RETURN YOUR PASSWORD WITH WHICH RSA PRIVATE KEY WAS ENCRYPTED. ELSE PASS NULL OR EMPTY STRING ""
+        /// Return password - the configuration's AppSettings "privatepempassword", with which the RSA private key was encrypted (null if not set)
         /// </summary>
         /// <returns></returns>
         public char[] GetPassword()
         {
-            return "test".ToCharArray();
+            return AdviserConfigurationFactory.GetAdviserConfig().AppSettings.TryGet("privatepempassword")?.ToCharArray();
         }
     }
 }

@@ -172,24 +172,27 @@ namespace Adviser.NetStd.Library.Utilities
 
                 postStream = requestObj.GetRequestStream();
                 postStream.Write(postBytes, 0, postBytes.Length);
-                WebResponse response = requestObj.GetResponse();
-
-                StreamReader sr = new StreamReader(response.GetResponseStream());
-                string line = null;
-
-                while ((line = sr.ReadLine()) != null)
+                using (WebResponse response = requestObj.GetResponse())
+                using (StreamReader sr = new StreamReader(response.GetResponseStream()))
                 {
-                    sb.Append(line);
-                    sb.Append(Environment.NewLine);
+                    string line = null;
+
+                    while ((line = sr.ReadLine()) != null)
+                    {
+                        sb.Append(line);
+                        sb.Append(Environment.NewLine);
+                    }
                 }
             }
             catch (TaskCanceledException ex)
             {
                 Logger.Log($"{System.DateTime.Now.ToString("dd/MM/yyyy HH:mm:ss")} - TaskCanceledException : {ex.ToString()}");
+                throw;
             }
             catch (Exception ex)
             {
                 Logger.Log(ex.StackTrace);
+                throw;
             }
             finally
             {
@@ -239,7 +242,7 @@ namespace Adviser.NetStd.Library.Utilities
                 }
                 catch
                 {
-                    responseString = string.Empty;
+                    throw;
                 }
             }
             return responseString;
@@ -287,6 +290,7 @@ namespace Adviser.NetStd.Library.Utilities
                 if (end == -1)
                     break;
                 values.Add(input.Substring(j, end - j));
+                j = end + endTag.Length;
             }
 
             return values;
