@@ -240,10 +240,6 @@ namespace Adviser.NetStd.Library.Utilities
                     if (!ex.CancellationToken.IsCancellationRequested)
                         responseString = string.Empty;
                 }
-                catch
-                {
-                    throw;
-                }
             }
             return responseString;
         }
