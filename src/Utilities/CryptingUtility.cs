@@ -13,17 +13,16 @@ namespace Adviser.NetStd.Library.Utilities
                 return string.Empty;
             using (var md5 = new MD5CryptoServiceProvider())
             {
-                using (var des = new AesCryptoServiceProvider())
+                using (var aesAlg = new AesCryptoServiceProvider())
                 {
-                    var byteHash = md5.ComputeHash(Encoding.UTF8.GetBytes(cryptoKey));
-                    des.Key = byteHash;
-                    des.Mode = CipherMode.ECB;
-                    des.Padding = PaddingMode.PKCS7;
-                    using (var ct = des.CreateEncryptor())
+                    aesAlg.Key = md5.ComputeHash(Encoding.UTF8.GetBytes(cryptoKey));
+                    aesAlg.Mode = CipherMode.ECB;
+                    aesAlg.Padding = PaddingMode.PKCS7;
+                    using (var encryptor = aesAlg.CreateEncryptor())
                     {
                         var inputData = Encoding.UTF8.GetBytes(text);
-                        var b = ct.TransformFinalBlock(inputData, 0, inputData.Length);
-                        return Convert.ToBase64String(b, 0, b.Length);
+                        var encrypted = encryptor.TransformFinalBlock(inputData, 0, inputData.Length);
+                        return Convert.ToBase64String(encrypted, 0, encrypted.Length);
                     }
                 }
             }
@@ -35,17 +34,16 @@ namespace Adviser.NetStd.Library.Utilities
                 return string.Empty;
             using (var md5 = new MD5CryptoServiceProvider())
             {
-                using (var des = new AesCryptoServiceProvider())
+                using (var aesAlg = new AesCryptoServiceProvider())
                 {
-                    var byteHash = md5.ComputeHash(Encoding.UTF8.GetBytes(cryptoKey));
-                    des.Key = byteHash;
-                    des.Mode = CipherMode.ECB;
-                    des.Padding = PaddingMode.PKCS7;
-                    using (var ct = des.CreateDecryptor())
+                    aesAlg.Key = md5.ComputeHash(Encoding.UTF8.GetBytes(cryptoKey));
+                    aesAlg.Mode = CipherMode.ECB;
+                    aesAlg.Padding = PaddingMode.PKCS7;
+                    using (var decryptor = aesAlg.CreateDecryptor())
                     {
                         var entryData = Convert.FromBase64String(cipher);
-                        var b = ct.TransformFinalBlock(entryData, 0, entryData.Length);
-                        return Encoding.UTF8.GetString(b);
+                        var plainText = decryptor.TransformFinalBlock(entryData, 0, entryData.Length);
+                        return Encoding.UTF8.GetString(plainText);
                     }
                 }
             }
