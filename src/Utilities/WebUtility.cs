@@ -76,10 +76,10 @@ namespace Adviser.NetStd.Library.Utilities
                 if (webResp.StatusCode == HttpStatusCode.OK)
                 {
                     StreamReader sr = new StreamReader(webResp.GetResponseStream(), encoding);
-                    string status = null;
+                    string line = null;
 
-                    while ((status = sr.ReadLine()) != null)
-                        sb.Append(status + Environment.NewLine);
+                    while ((line = sr.ReadLine()) != null)
+                        sb.Append(line + Environment.NewLine);
                     sr = null;
                 }
             }
