@@ -21,9 +21,8 @@ namespace Adviser.NetStd.Library.Extensions
             {
                 return dictionnary[key];
             }
-            var value = typeof(TValue).IsValueType || typeof(TValue).GetConstructor(Type.EmptyTypes) != null
+            return typeof(TValue).IsValueType || typeof(TValue).GetConstructor(Type.EmptyTypes) != null
                 ? (TValue)Activator.CreateInstance(typeof(TValue)) : default(TValue);
-            return value;
         }
 
         public static void TryRemove<TKey, TValue>(this Dictionary<TKey, TValue> dictionary, TKey key)

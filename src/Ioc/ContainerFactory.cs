@@ -74,8 +74,7 @@ namespace Adviser.NetStd.Library.Ioc
             var result = Provider.GetService<T>();
             if (result == null)
             {
-                var response = System.Activator.CreateInstance<T>();
-                return response;
+                return System.Activator.CreateInstance<T>();
             }
             IocUtility.LoadDependencyAttributes(result);
             return result;

@@ -74,7 +74,7 @@ namespace Adviser.NetStd.Library.Utilities
         {
             foreach (var enumValue in System.Enum.GetNames(enumType))
             {
-                var description = (string)StringValueOf((System.Enum)System.Enum.Parse(enumType, enumValue));
+                var description = StringValueOf((System.Enum)System.Enum.Parse(enumType, enumValue));
 
                 if (description.Equals(value))
                     return System.Enum.Parse(enumType, enumValue);
